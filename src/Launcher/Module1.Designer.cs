@@ -1,0 +1,52 @@
+using System;
+using System.Windows.Forms;
+
+namespace Launcher
+{
+	internal class Module1
+	{
+		[STAThread]
+		internal static int main(string[] args)
+		{
+			int result = 0;
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new Main());
+			result = 0;
+			return result;
+		}
+
+		internal static string GetMultisampleName(_D3DMULTISAMPLE_TYPE mode)
+		{
+			string name;
+			switch (mode)
+			{
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_2_SAMPLES:
+					name = "2 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_3_SAMPLES:
+					name = "3 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_4_SAMPLES:
+					name = "4 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_5_SAMPLES:
+					name = "5 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_6_SAMPLES:
+					name = "6 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_7_SAMPLES:
+					name = "7 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_8_SAMPLES:
+					name = "8 Samples";
+					break;
+				default:
+					name = "";
+					break;
+			}
+			return name;
+		}
+	}
+}
