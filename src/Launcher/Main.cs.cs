@@ -335,7 +335,7 @@ namespace Launcher
 
 			for (uint i = 0; i < Module1.yz(unchecked((RALLALIX.MultisampleSet*)modes)); i++)
 			{
-				cbAAMode.Items.Add(Module1.yw((_D3DMULTISAMPLE_TYPE)(*(int*)Module1.za(unchecked((RALLALIX.MultisampleSet*)modes), i))));
+				cbAAMode.Items.Add(Module1.GetMultisampleName((_D3DMULTISAMPLE_TYPE)(*(int*)Module1.za(unchecked((RALLALIX.MultisampleSet*)modes), i))));
 			}
 			if (cbAAMode.Items.IndexOf(oldText) != -1)
 				cbAAMode.Text = oldText;

@@ -3,15 +3,15 @@ using System.Windows.Forms;
 
 namespace Launcher
 {
-	internal class Module1
+	internal partial class Module1
 	{
 		[STAThread]
-		internal static int main(string[] args)
+		internal static int Main(string[] args)
 		{
 			int result = 0;
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new Main());
+			Application.Run(new Launcher.Main());
 			result = 0;
 			return result;
 		}

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using Launcher;
 using RALLALIX;
 using std;
 
