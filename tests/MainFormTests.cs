@@ -101,10 +101,11 @@ namespace Launcher.Tests
 		}
 
 		[Fact]
-		public void NoAntialiasingForTheChosenSetDisablesItsControls()
+		public void NoAntialiasingForTheChosenSetDisablesItsControlsUntilASetHasModes()
 		{
 			using (Main form = Open())
 			{
+				Get<CheckBox>(form, "chkAntialiasing").Checked = true;
 				Get<CheckBox>(form, "chkFullscreen").Checked = true;
 				Get<ComboBox>(form, "cbAdapter").SelectedIndex = 1;
 				Get<CheckBox>(form, "chkFullscreen").Checked = false;
@@ -112,6 +113,11 @@ namespace Launcher.Tests
 				Assert.False(Get<CheckBox>(form, "chkAntialiasing").Enabled);
 				Assert.False(Get<ComboBox>(form, "cbAAMode").Enabled);
 				Assert.False(Get<ComboBox>(form, "cbAAQuality").Enabled);
+
+				Get<CheckBox>(form, "chkFullscreen").Checked = true;
+				Assert.True(Get<CheckBox>(form, "chkAntialiasing").Enabled);
+				Assert.True(Get<ComboBox>(form, "cbAAMode").Enabled);
+				Assert.True(Get<ComboBox>(form, "cbAAQuality").Enabled);
 			}
 		}
 

@@ -332,6 +332,11 @@ namespace Launcher
 				cbAAMode.Enabled = false;
 				cbAAQuality.Enabled = false;
 			}
+			else
+			{
+				chkAntialiasing.Enabled = true;
+				chkAntialiasing_CheckedChanged(this, EventArgs.Empty);
+			}
 
 			for (uint i = 0; i < Module1.yz(unchecked((RALLALIX.MultisampleSet*)modes)); i++)
 			{
