@@ -18,7 +18,6 @@ namespace Launcher
 			adapters = RALLALIX.TGraphicManager.CreateAdapterList();
 			FillUIAdapters();
 			chkFullscreen_CheckedChanged(this, EventArgs.Empty);
-			chkAntialiasing_CheckedChanged(this, EventArgs.Empty);
 			if (File.Exists(ConfigFile))
 				LoadConfigFile();
 		}
