@@ -1,53 +1,52 @@
-using RALLALIX;
-using std;
+using System;
+using System.Windows.Forms;
 
 namespace Launcher
 {
 	internal partial class Module1
 	{
-		internal static unsafe uint zc(AdapterCollection* adapters)
+		[STAThread]
+		internal static int Main(string[] args)
 		{
-			return adapters->count;
+			int result = 0;
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new Launcher.Main());
+			result = 0;
+			return result;
 		}
 
-		internal static unsafe TGraphicManager.Adapter* zd(AdapterCollection* adapters, uint i)
+		internal static string GetMultisampleName(_D3DMULTISAMPLE_TYPE mode)
 		{
-			return adapters->items + i;
-		}
-
-		internal static unsafe uint yx(DisplayModeSet* modes)
-		{
-			return modes->count;
-		}
-
-		internal static unsafe _D3DDISPLAYMODE* yy(DisplayModeSet* modes, uint i)
-		{
-			return modes->items + i;
-		}
-
-		internal static unsafe uint yz(MultisampleSet* modes)
-		{
-			return modes->count;
-		}
-
-		internal static unsafe TGraphicManager.AntialialingMode* za(MultisampleSet* modes, uint i)
-		{
-			return modes->items + i;
-		}
-
-		internal static unsafe char* aad(NativeString* text)
-		{
-			return text->chars;
-		}
-
-		internal static unsafe void aaj(NativeMoveHelper* target, NativeMoveHelper* source)
-		{
-			*target = *source;
-		}
-
-		internal static unsafe void wo(NativeCopyHelper* target, NativeCopyHelper* source)
-		{
-			*target = *source;
+			string name;
+			switch (mode)
+			{
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_2_SAMPLES:
+					name = "2 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_3_SAMPLES:
+					name = "3 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_4_SAMPLES:
+					name = "4 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_5_SAMPLES:
+					name = "5 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_6_SAMPLES:
+					name = "6 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_7_SAMPLES:
+					name = "7 Samples";
+					break;
+				case _D3DMULTISAMPLE_TYPE.D3DMULTISAMPLE_8_SAMPLES:
+					name = "8 Samples";
+					break;
+				default:
+					name = "";
+					break;
+			}
+			return name;
 		}
 	}
 }
