@@ -35,10 +35,10 @@ namespace Launcher
 			_D3DDISPLAYMODE mode = default;
 			int multisampleType = 0;
 			if (cbResolution.SelectedIndex != -1)
-				mode = *Module1.yy(unchecked((RALLALIX.DisplayModeSet*)adapter), (uint)cbResolution.SelectedIndex);
+				mode = *Module1.yy((RALLALIX.DisplayModeSet*)adapter, (uint)cbResolution.SelectedIndex);
 			// The antialiasing set is the one FillUIAAMode listed: offset 20 fullscreen, 40 windowed.
 			if (cbAAMode.SelectedIndex != -1)
-				multisampleType = *(int*)Module1.za(unchecked((RALLALIX.MultisampleSet*)((nint)adapter + (chkFullscreen.Checked ? 20 : 40))), (uint)cbAAMode.SelectedIndex);
+				multisampleType = *(int*)Module1.za((RALLALIX.MultisampleSet*)((nint)adapter + (chkFullscreen.Checked ? 20 : 40)), (uint)cbAAMode.SelectedIndex);
 
 			File.WriteAllLines(ConfigFile, new[]
 			{

@@ -58,11 +58,10 @@ namespace Launcher
 		}
 
 
-		private unsafe void InitializeComponent()
+		private void InitializeComponent()
 		{
-			global::System.ComponentModel.ComponentResourceManager resources = null;
 			this.components = new System.ComponentModel.Container();
-			resources = new System.ComponentModel.ComponentResourceManager(typeof(Main));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Main));
 			this.cmdPlay = new System.Windows.Forms.Button();
 			this.cbResolution = new System.Windows.Forms.ComboBox();
 			this.chkFullscreen = new System.Windows.Forms.CheckBox();
@@ -275,7 +274,7 @@ namespace Launcher
 			for (uint i = 0; i < Module1.zc((RALLALIX.AdapterCollection*)adapters); i++)
 			{
 				RALLALIX.TGraphicManager.Adapter* adapter = Module1.zd((RALLALIX.AdapterCollection*)adapters, i);
-				cbAdapter.Items.Add(new string(Module1.aad(unchecked((std.NativeString*)((nint)adapter + 64)))));
+				cbAdapter.Items.Add(new string(Module1.aad((std.NativeString*)((nint)adapter + 64))));
 			}
 			// Setting the index raises SelectedIndexChanged, which fills the resolution and
 			// antialiasing lists.
@@ -296,12 +295,12 @@ namespace Launcher
 
 			RALLALIX.TGraphicManager.Adapter* adapter = Module1.zd((RALLALIX.AdapterCollection*)adapters, (uint)cbAdapter.SelectedIndex);
 
-			for (uint i = 0; i < Module1.yx(unchecked((RALLALIX.DisplayModeSet*)adapter)); i++)
+			for (uint i = 0; i < Module1.yx((RALLALIX.DisplayModeSet*)adapter); i++)
 			{
-				_D3DDISPLAYMODE* mode = Module1.yy(unchecked((RALLALIX.DisplayModeSet*)adapter), i);
+				_D3DDISPLAYMODE* mode = Module1.yy((RALLALIX.DisplayModeSet*)adapter, i);
 				// Three consecutive 32-bit ints at offsets 0, 4 and 8, shown for example as "1920
 				// x 1080 @ 60".
-				uint w = (uint)(*(int*)mode), h = (uint)(*(int*)((nint)mode + 4)), r = (uint)(*(int*)((nint)mode + 8));
+				uint w = *(uint*)mode, h = *(uint*)((nint)mode + 4), r = *(uint*)((nint)mode + 8);
 				cbResolution.Items.Add(w + " x " + h + " @ " + r);
 			}
 			// Matching is by the whole string, so a different refresh rate falls back to the first
@@ -322,11 +321,11 @@ namespace Launcher
 			// Offset 20 holds the fullscreen set and 40 the windowed one; FillUIAAQuality uses the
 			// same offsets.
 			if (chkFullscreen.Checked)
-				modes = unchecked((RALLALIX.AdapterModes*)((nint)adapter + 20));
+				modes = (RALLALIX.AdapterModes*)((nint)adapter + 20);
 			else
-				modes = unchecked((RALLALIX.AdapterModes*)((nint)adapter + 40));
+				modes = (RALLALIX.AdapterModes*)((nint)adapter + 40);
 
-			if (Module1.yz(unchecked((RALLALIX.MultisampleSet*)modes)) == 0)
+			if (Module1.yz((RALLALIX.MultisampleSet*)modes) == 0)
 			{
 				chkAntialiasing.Enabled = false;
 				cbAAMode.Enabled = false;
@@ -338,9 +337,9 @@ namespace Launcher
 				chkAntialiasing_CheckedChanged(this, EventArgs.Empty);
 			}
 
-			for (uint i = 0; i < Module1.yz(unchecked((RALLALIX.MultisampleSet*)modes)); i++)
+			for (uint i = 0; i < Module1.yz((RALLALIX.MultisampleSet*)modes); i++)
 			{
-				cbAAMode.Items.Add(Module1.GetMultisampleName((_D3DMULTISAMPLE_TYPE)(*(int*)Module1.za(unchecked((RALLALIX.MultisampleSet*)modes), i))));
+				cbAAMode.Items.Add(Module1.GetMultisampleName((_D3DMULTISAMPLE_TYPE)(*(int*)Module1.za((RALLALIX.MultisampleSet*)modes, i))));
 			}
 			if (cbAAMode.Items.IndexOf(oldText) != -1)
 				cbAAMode.Text = oldText;
@@ -359,16 +358,15 @@ namespace Launcher
 			RALLALIX.TGraphicManager.AntialialingMode* mode;
 			RALLALIX.TGraphicManager.Adapter* adapter = Module1.zd((RALLALIX.AdapterCollection*)adapters, (uint)cbAdapter.SelectedIndex);
 			if (chkFullscreen.Checked)
-				mode = Module1.za(unchecked((RALLALIX.MultisampleSet*)((nint)adapter + 20)), (uint)cbAAMode.SelectedIndex);
+				mode = Module1.za((RALLALIX.MultisampleSet*)((nint)adapter + 20), (uint)cbAAMode.SelectedIndex);
 			else
-				mode = Module1.za(unchecked((RALLALIX.MultisampleSet*)((nint)adapter + 40)), (uint)cbAAMode.SelectedIndex);
+				mode = Module1.za((RALLALIX.MultisampleSet*)((nint)adapter + 40), (uint)cbAAMode.SelectedIndex);
 
 			// The quality count sits at offset 4 of the mode; levels are shown 1-based, so a count
 			// of 3 lists 1, 2 and 3.
-			for (uint i = 0; i < (uint)(*(int*)((nint)mode + 4)); i++)
+			for (uint i = 0; i < *(uint*)((nint)mode + 4); i++)
 			{
-				uint nextVal = i + 1;
-				cbAAQuality.Items.Add(nextVal.ToString());
+				cbAAQuality.Items.Add((i + 1).ToString());
 			}
 			if (cbAAQuality.Items.IndexOf(oldText) != -1)
 				cbAAQuality.Text = oldText;

@@ -8,12 +8,10 @@ namespace Launcher
 		[STAThread]
 		internal static int Main(string[] args)
 		{
-			int result = 0;
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			Application.Run(new Launcher.Main());
-			result = 0;
-			return result;
+			return 0;
 		}
 
 		internal static string GetMultisampleName(_D3DMULTISAMPLE_TYPE mode)
